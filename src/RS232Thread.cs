@@ -1,7 +1,11 @@
 using System.Threading;
+using System.Windows.Forms;
 
 namespace ShineNET
 {
+    /// <summary>
+    /// This handler is parameterless and returns nothing, so it carries no data to its handler.
+    /// </summary>
     public delegate void RSThreadHandler();
     /// <summary>
     /// Background timer thread that raises RsThreadArrived once per period while polling is

@@ -153,6 +153,7 @@ namespace ShineNET
             this.InverterTree.Size = new System.Drawing.Size(175, 322);
             this.InverterTree.TabIndex = 3;
             this.InverterTree.NodeMouseDoubleClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.InverterTree_NodeMouseDoubleClick);
+            this.InverterTree.NodeMouseClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.InverterTree_NodeMouseClick);
             // 
             // imageList1
             // 

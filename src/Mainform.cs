@@ -1,0 +1,9 @@
+// PLACEHOLDER (build skeleton): replaced by its helper.
+using System.Windows.Forms;
+namespace ShineNET
+{
+    public class Mainform : Form
+    {
+
+    }
+}
