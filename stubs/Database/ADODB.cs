@@ -1,0 +1,25 @@
+// Stand-in for ADODB: a connection to the database file, through the SQLite-backed System.Data.OleDb stand-in.
+using System.Data.OleDb;
+
+namespace ADODB
+{
+    public class Connection
+    {
+        internal OleDbConnection Ole;
+
+        public void Open(string connectionString, string userID, string password, int options)
+        {
+            Ole = new OleDbConnection(connectionString);
+            Ole.Open();
+        }
+
+        public void Close()
+        {
+            Ole.Close();
+        }
+    }
+
+    public class ConnectionClass : Connection
+    {
+    }
+}
