@@ -1,9 +1,28 @@
-// PLACEHOLDER (build skeleton): replaced by its helper.
+using System;
 using System.Windows.Forms;
+
 namespace ShineNET
 {
-    public class About : Form
+    /// <summary>
+    /// Shows the program's name and version.
+    /// </summary>
+    public partial class About : Form
     {
+        private String[] FormTitle = { "About Software", "Version", "OK" };
 
+        public About()
+        {
+            InitializeComponent();
+            ShineNetform.LoadFormTitle("About", 3, ref FormTitle);
+            this.Text = FormTitle[0];
+            NameLabel.Text = Application.ProductName;
+            VersionLabel.Text = FormTitle[1] + " " + Application.ProductVersion;
+            OKButton.Text = FormTitle[2];
+        }
+
+        private void OKButton_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
     }
 }
