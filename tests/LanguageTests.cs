@@ -12,7 +12,7 @@ namespace ShineNET.Tests
         {
             App.NewWorkFolder();
             ShineNetform form = App.Start();
-            StartTests.PressOK(Application.OpenForms.OfType<RigistForm>().Single(), "Plant A");
+            StartTests.PressOK(Application.OpenForms.OfType<RigistForm>().Single(f => f.Owner == form), "Plant A");
 
             Item(form, "Menu011").PerformClick();
             Assert.Equal("系统", Item(form, "Menu0").Text);

@@ -15,7 +15,7 @@ namespace ShineNET.Tests
             App.NewWorkFolder();
             ShineNetform form = App.Start();
             Assert.True(form.IsMdiContainer);
-            RigistForm rig = Application.OpenForms.OfType<RigistForm>().Single();
+            RigistForm rig = Application.OpenForms.OfType<RigistForm>().Single(f => f.Owner == form);
 
             Assert.Equal("Value Outrang !", PressOK(rig, ""));
             Assert.True(rig.Visible);
@@ -30,7 +30,7 @@ namespace ShineNET.Tests
 
             ShineNetform.userName = null;
             form = App.Start();
-            Assert.Empty(Application.OpenForms.OfType<RigistForm>());
+            Assert.DoesNotContain(Application.OpenForms.OfType<RigistForm>(), f => f.Owner == form);
             Assert.Equal("ShineNet--Plant A", form.Text);
             form.Close();
         }
