@@ -6,17 +6,16 @@ namespace ShineNET
 {
     /// <summary>
     /// Takes the user name, code and type. The main form has set IsMdiContainer before it opens
-    /// this form, and gets its normal window and title back on OK.
+    /// this form, and gets its normal window and title back on OK. The code is stored as typed:
+    /// there is no key to check it against.
     /// </summary>
     public partial class RigistForm : Form
     {
-        private ShineNetform MainForm;
         private String[] FormTitle = { "Regist Software", "User Name", "User Code", "User Type", "OK" };
 
         public RigistForm(ShineNetform mainform)
         {
             InitializeComponent();
-            MainForm = mainform;
             this.Owner = mainform;
 
             ShineNetform.LoadFormTitle("RigistForm", 5, ref FormTitle);
@@ -44,10 +43,9 @@ namespace ShineNET
             SystemSet.sWriteSetFile();
             MessageBox.Show(ShineNetform.MessageTitle[3], ShineNetform.MessageTitle[7]);
 
-            // This child is closed before the main form stops being an MDI container.
+            Owner.IsMdiContainer = false;
+            Owner.Text = "ShineNet--" + ShineNetform.userName;
             this.Close();
-            MainForm.IsMdiContainer = false;
-            MainForm.Text = "ShineNet--" + ShineNetform.userName;
         }
     }
 }
