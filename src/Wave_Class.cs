@@ -173,6 +173,9 @@ namespace ShineNET
             int mn, mx;
 
             if (filepath.Length < 1) return 0;
+            // The folder lists files in no set order, and unpadded months sort "11" before "3",
+            // so the names are put in month order: shorter names first.
+            Array.Sort(filepath, (x, y) => x.Length != y.Length ? x.Length - y.Length : String.CompareOrdinal(x, y));
             mn = Get_1MonthMin(filepath[0]);
             mx = Get_1MonthMax(filepath[filepath.Length-1]);
 

@@ -81,7 +81,7 @@ namespace ShineNET.Tests
             Assert.Equal(new int[] { 100, 30 }, new int[] { months[2], months[10] });
             ShineNetform.GraphStartYer = 2019;
             Run("Wave_Class", "Graph_YearlyWave", data, "B123456789", march, years, box);
-            Assert.Equal(new int[] { 0, 45, 0 }, new int[] { years[0], years[2], years[3] });
+            Assert.Equal(new int[] { 0, 1030, 45, 0 }, new int[] { years[0], years[1], years[2], years[3] });
             Assert.Equal(28, ShineNetform.WaveNum);
         }
     }
