@@ -1152,6 +1152,8 @@ namespace ShineNET
                                                 // are read again with step 68 so the shown values
                                                 // follow the change.
                                                 CMDStep = 68;
+                                                // The next live read then logs them as a new row of table "0".
+                                                DataDayLast[INVNumSel] = 0;
                                             }
                                             break;
                                         default:
