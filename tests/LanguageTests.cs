@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -32,7 +31,7 @@ namespace ShineNET.Tests
 
         static ToolStripMenuItem Item(ShineNetform form, string name)
         {
-            return (ToolStripMenuItem)typeof(ShineNetform).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+            return (ToolStripMenuItem)App.Field(form, name);
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -36,27 +35,12 @@ namespace ShineNET.Tests
         }
 
         /// <summary>
-        /// Types the name and presses OK through the form's handler. A timer reads and closes the
-        /// modal message box; its text is returned.
+        /// Types the name and presses OK through the form's handler; gives the message it shows.
         /// </summary>
         internal static string PressOK(RigistForm rig, string name)
         {
-            BindingFlags priv = BindingFlags.Instance | BindingFlags.NonPublic;
-            ((TextBox)typeof(RigistForm).GetField("NameBox", priv).GetValue(rig)).Text = name;
-            string shown = null;
-            Timer timer = new Timer { Interval = 100 };
-            timer.Tick += delegate
-            {
-                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                if (box == null) return;
-                timer.Stop();
-                shown = (String)box.GetType().GetField("msgbox_text", priv).GetValue(box);
-                box.Close();
-            };
-            timer.Start();
-            App.Call(rig, "OKButton_Click", null, EventArgs.Empty);
-            timer.Dispose();
-            return shown;
+            ((TextBox)App.Field(rig, "NameBox")).Text = name;
+            return App.Answer(() => App.Call(rig, "OKButton_Click", null, EventArgs.Empty)).Single();
         }
     }
 }

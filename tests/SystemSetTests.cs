@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using InvSystemSet;
@@ -13,18 +12,12 @@ namespace ShineNET.Tests
     {
         static Control Box(Form form, string name)
         {
-            return (Control)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            return (Control)App.Field(form, name);
         }
 
         static void WaitFor(Func<bool> done)
         {
-            DateTime end = DateTime.Now.AddSeconds(15);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            Assert.True(done());
+            Assert.True(App.Pump(done, 15000));
         }
 
         static SystemSet OpenSettings(ShineNetform main)
@@ -69,19 +62,7 @@ namespace ShineNET.Tests
             SystemSet set = OpenSettings(main);
             Box(set, "TimerBox").Text = "30";
             Box(set, "RemotPortBox").Text = "port";
-            string shown = null;
-            System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 100 };
-            closer.Tick += (s, e) =>
-            {
-                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                if (box == null) return;
-                shown = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
-                closer.Stop();
-                box.Close();
-            };
-            closer.Start();
-            App.Call(set, "OKButton_Click", null, EventArgs.Empty);
-            Assert.Equal("Value Outrang !", shown);
+            Assert.Equal("Value Outrang !", App.Answer(() => App.Call(set, "OKButton_Click", null, EventArgs.Empty)).Single());
             Assert.Equal(before, File.ReadAllText(ini));
             main.Close();
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using InverterView;
 using Xunit;
@@ -35,22 +34,17 @@ namespace ShineNET.Tests
             return form;
         }
 
-        private static object Field(object tile, string name)
-        {
-            return tile.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tile);
-        }
-
         [Fact]
         public void TileShowsPolledInverter()
         {
             ShineNetform form = StartWithInverter();
             InverterCtr tile = form.Controls.OfType<InverterCtr>().Single();
-            Assert.Equal("AB12345678", ((string[])Field(tile, "sValue"))[0]);
-            Assert.Equal("Normal", Field(tile, "sState"));
+            Assert.Equal("AB12345678", ((string[])App.Field(tile, "sValue"))[0]);
+            Assert.Equal("Normal", App.Field(tile, "sState"));
             Assert.Equal(new[] { "Vpv1=250.5 V", "Vac=230.1 V", "Pac=1500 W", "Eac_today=7.5 KWh" },
                 Enumerable.Range(0, 4).Select(i => (string)App.Call(tile, "ReadingLine", i)));
             int x = (DateTime.Now.Hour * 60 + DateTime.Now.Minute) / 8;
-            Assert.Equal(50, ((int[])Field(tile, "iWatt"))[x]);
+            Assert.Equal(50, ((int[])App.Field(tile, "iWatt"))[x]);
             form.Close();
         }
 
@@ -61,8 +55,8 @@ namespace ShineNET.Tests
             InverterCtr tile = form.Controls.OfType<InverterCtr>().Single();
             App.Call(tile, "OnDoubleClick", EventArgs.Empty);
             InverterAll dialog = Application.OpenForms.OfType<InverterAll>().Single();
-            Assert.Equal(3, ((ComboBox[])Field(dialog, "ParBox"))[1].SelectedIndex);
-            ((ComboBox[])Field(dialog, "ParBox"))[0].SelectedIndex = 8;
+            Assert.Equal(3, ((ComboBox[])App.Field(dialog, "ParBox"))[1].SelectedIndex);
+            ((ComboBox[])App.Field(dialog, "ParBox"))[0].SelectedIndex = 8;
             App.Call(dialog, "OKbt_Click", null, EventArgs.Empty);
             Assert.Equal(8, ShineNetform.InvShowParIndex[0, 0]);
             Assert.Equal(1, ShineNetform.NeedUpInvBoxTex);
