@@ -162,6 +162,8 @@ namespace AxBluetoothFrameworkX
             public short REvents;
         }
 
+        private const short POLLIN = 1;
+
         [DllImport("libc")]
         private static extern int poll(PollFd[] fds, uint count, int timeout);
 
@@ -221,7 +223,7 @@ namespace AxBluetoothFrameworkX
         // is closed or lost (the line's other end went away); the line is closed here.
         private void Receive(FileStream line)
         {
-            PollFd[] fds = { new PollFd { Fd = (int)line.SafeFileHandle.DangerousGetHandle(), Events = 1 } };
+            PollFd[] fds = { new PollFd { Fd = (int)line.SafeFileHandle.DangerousGetHandle(), Events = POLLIN } };
             byte[] buf = new byte[256];
             try
             {
