@@ -1,8 +1,4 @@
 using System;
-using System.Diagnostics;
-using System.IO;
-using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -14,17 +10,13 @@ namespace ShineNET.Tests
     /// </summary>
     public class BluetoothTests : IDisposable
     {
-        private Process[] procs = new Process[6];
+        private IDisposable[] devices = new IDisposable[3];
 
         public BluetoothTests()
         {
-            string here = AppDomain.CurrentDomain.BaseDirectory;
-            Process line = Run("bash", Path.Combine(here, "../../../../stubs/serial/line.sh") + " bt0 bt1 bt2");
-            line.StandardOutput.ReadLine();
             for (int i = 0; i < 3; i++)
             {
-                procs[i] = Process.GetProcessById(int.Parse(line.StandardOutput.ReadLine().Split(' ')[1]));
-                procs[3 + i] = Run("mono", Path.Combine(here, "InverterSim.exe") + " /tmp/shinenet/bt" + i + ".dev BT0000000" + i + " 1500");
+                devices[i] = App.Inverters("bt" + i, "BT0000000" + i + " 1500");
             }
             Environment.SetEnvironmentVariable("SHINENET_BT_DEVICES", "ShineBT,00:0D:18:00:00:00,/tmp/shinenet/bt0,1234;" +
                 "ShineBT2,00:0D:18:00:00:01,/tmp/shinenet/bt1,1234;OtherBT,00:0D:18:00:00:02,/tmp/shinenet/bt2,1234");
@@ -32,31 +24,7 @@ namespace ShineNET.Tests
 
         public void Dispose()
         {
-            foreach (Process p in procs) p.Kill();
-        }
-
-        static Process Run(string file, string args)
-        {
-            ProcessStartInfo psi = new ProcessStartInfo(file, args);
-            psi.UseShellExecute = false;
-            psi.RedirectStandardOutput = true;
-            return Process.Start(psi);
-        }
-
-        static bool Pump(Func<bool> done, int ms)
-        {
-            Stopwatch sw = Stopwatch.StartNew();
-            while (!done() && (sw.ElapsedMilliseconds < ms))
-            {
-                Application.DoEvents();
-                Thread.Sleep(50);
-            }
-            return done();
-        }
-
-        static object Field(object target, string name)
-        {
-            return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+            foreach (IDisposable d in devices) d.Dispose();
         }
 
         static ShineNetform Connect(string pairCode)
@@ -77,7 +45,7 @@ namespace ShineNET.Tests
         {
             App.Call(form, "Mainbt1_Click", form, EventArgs.Empty);
             // The polling thread may be in its last refresh (Invoke); closing the form waits for it.
-            Pump(() => false, 3500);
+            App.Pump(() => false, 3500);
             form.Close();
         }
 
@@ -85,8 +53,8 @@ namespace ShineNET.Tests
         public void ConnectPollsTheInvertersOfTheNamedDevices()
         {
             ShineNetform form = Connect("1234");
-            TreeNode root = ((TreeView)Field(form, "InverterTree")).Nodes[0];
-            Assert.True(Pump(() => (root.Nodes.Count == 2) && (ShineNetform.INVVAWattP[1, 7] == 1500), 120000));
+            TreeNode root = ((TreeView)App.Field(form, "InverterTree")).Nodes[0];
+            Assert.True(App.Pump(() => (root.Nodes.Count == 2) && (ShineNetform.INVVAWattP[1, 7] == 1500), 120000));
             Assert.Equal(2, ShineNetform.btOKDeviceNum);
             Assert.Equal(new[] { "BT00000000", "BT00000001" }, new[] { root.Nodes[0].Text, root.Nodes[1].Text });
             Assert.Equal(2, root.Nodes[1].ImageIndex);
@@ -97,10 +65,10 @@ namespace ShineNET.Tests
         public void WrongPairingCodeConnectsNoDevice()
         {
             ShineNetform form = Connect("4321");
-            byte[,] fail = (byte[,])Field(form, "btConnectFail");
-            Assert.True(Pump(() => (fail[0, 1] > 5) && (fail[1, 1] > 5), 60000));
+            byte[,] fail = (byte[,])App.Field(form, "btConnectFail");
+            Assert.True(App.Pump(() => (fail[0, 1] > 5) && (fail[1, 1] > 5), 60000));
             Assert.Equal(0, ShineNetform.INVNumAll);
-            Assert.Empty(((TreeView)Field(form, "InverterTree")).Nodes[0].Nodes);
+            Assert.Empty(((TreeView)App.Field(form, "InverterTree")).Nodes[0].Nodes);
             Disconnect(form);
         }
     }
