@@ -33,6 +33,7 @@ namespace ShineNET
                 String strDBPath = "Provider=Microsoft.Jet.OLEDB.4.0;" + @"Data Source=" +mdbPath + ";";
                 Catalog catlog = new CatalogClass();
                 catlog.Create(strDBPath);
+                ((ADODB.Connection)catlog.ActiveConnection).Close();
                 catlog = null;
                 return true;
             }
@@ -59,10 +60,10 @@ namespace ShineNET
         // 建立數據表
         public static bool MDB_CreateMDBTable(string mdbPath, string tableName, int mdbHead, int HeadLen)
         {
+            ADODB.Connection cnn = new ADODB.ConnectionClass();
             try
             {
                 Catalog catlog = new CatalogClass();
-                ADODB.Connection cnn = new ADODB.ConnectionClass();
                 String strCnn = "Provider=Microsoft.Jet.OLEDB.4.0;" + @"Data Source=" + mdbPath;
 
                 cnn.Open(strCnn, null, null, -1);
@@ -91,9 +92,10 @@ namespace ShineNET
                 // 增加表頭
                 if (mdbHead == 0)
                 {
-                    // TimeNow holds the ToLongTimeString text from MDB_InsertData, so it is
-                    // limited to 10 characters.
-                    t.Columns.Append(DataHead[0, 0], ADOX.DataTypeEnum.adVarWChar, 10);
+                    // TimeNow holds the ToLongTimeString text from MDB_InsertData, which is 11
+                    // characters with a two-digit hour and AM/PM, so it takes up to 30 like the
+                    // other text columns.
+                    t.Columns.Append(DataHead[0, 0], ADOX.DataTypeEnum.adVarWChar, 30);
                     for (int i = 1; i < HeadLen; i++)
                     {
                         t.Columns.Append(DataHead[0, i], ADOX.DataTypeEnum.adDouble, 5);
@@ -121,6 +123,7 @@ namespace ShineNET
             }
             catch
             {
+                if (cnn.State != 0) cnn.Close();
                 return false;
             }
         }

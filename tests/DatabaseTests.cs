@@ -1,6 +1,8 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -33,7 +35,17 @@ namespace ShineNET.Tests
             Assert.True((bool)Run("Data_Class", "Data_CheckCreateDataBase", data, "A123456789", (byte)0));
             Assert.True((bool)Run("Data_Class", "Data_SaveData", data, "A123456789", now.Day.ToString(), (byte)0));
             Reading("A123456789", 1620, 812.7);
-            Assert.True((bool)Run("Data_Class", "Data_SaveData", data, "A123456789", now.Day.ToString(), (byte)0));
+            // A long time with a two-digit hour and AM/PM takes 11 characters.
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US") { DateTimeFormat = { LongTimePattern = "hh:mm:ss tt" } };
+            try
+            {
+                Assert.True((bool)Run("Data_Class", "Data_SaveData", data, "A123456789", now.Day.ToString(), (byte)0));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
             ShineNetform.ErrorString = new string[] { now.ToString(), "A123456789", "Isolation Fault", "27" };
             Assert.True((bool)Run("Data_Class", "Data_SaveError", data, "A123456789", (byte)0));
 

@@ -17,6 +17,12 @@ namespace ADODB
         {
             Ole.Close();
         }
+
+        // 1 while open, 0 when closed, as ADODB's ObjectStateEnum.
+        public int State
+        {
+            get { return Ole != null && Ole.Sqlite.State == System.Data.ConnectionState.Open ? 1 : 0; }
+        }
     }
 
     public class ConnectionClass : Connection

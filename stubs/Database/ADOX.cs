@@ -19,12 +19,13 @@ namespace ADOX
 
         public Tables Tables { get; private set; }
 
-        // Makes the database file when it is missing.
+        // Makes the database file when it is missing and leaves it open as the active connection.
         public void Create(string connectString)
         {
-            OleDbConnection conn = new OleDbConnection(connectString, false);
-            conn.Open();
-            conn.Close();
+            ADODB.Connection cnn = new ADODB.ConnectionClass();
+            cnn.Ole = new OleDbConnection(connectString, false);
+            cnn.Ole.Open();
+            ActiveConnection = cnn;
         }
     }
 
@@ -49,7 +50,9 @@ namespace ADOX
             foreach (Column c in t.Columns.List)
             {
                 defs.Add("\"" + c.Name + "\" "
-                    + (c.Type == DataTypeEnum.adInteger ? "INTEGER" : c.Type == DataTypeEnum.adDouble ? "DOUBLE" : "VARCHAR(" + c.DefinedSize + ")")
+                    + (c.Type == DataTypeEnum.adInteger ? "INTEGER" : c.Type == DataTypeEnum.adDouble ? "DOUBLE"
+                        // Jet refuses text longer than the column's size; SQLite needs the check spelt out.
+                        : "VARCHAR(" + c.DefinedSize + ") CHECK (length(\"" + c.Name + "\") <= " + c.DefinedSize + ")")
                     + (t.Keys.Primary.Contains(c.Name) ? " PRIMARY KEY" : "")
                     + (true.Equals(c.Properties["AutoIncrement"].Value) ? " AUTOINCREMENT" : ""));
             }
