@@ -127,7 +127,7 @@ namespace ShineNET
             }
 
             //显示
-            Graph_Wave(false,GraphArry, 32, GraphObject);
+            Graph_Wave(false,GraphArry, 31, GraphObject);
         }
         /// <summary>
         /// 读取一年各月数据，按一个月最后一天的总发电量减去第一天的总发电量
@@ -303,15 +303,15 @@ namespace ShineNET
             if (YorM) yearmonth = GraphDate.Year.ToString();
             else yearmonth = GraphDate.Year.ToString() + GraphDate.Month.ToString();
 
-            // Any failure, such as a name shorter than 11 characters, makes the whole search
-            // return an empty array.
+            // Names too short for serial, "_" and year are skipped. Any other failure makes the
+            // whole search return an empty array.
             try
             {
                 //循环输出
                 p = 0;
                 foreach (string path in alldir)
                 {
-                    if (!Directory.Exists(path))//如果是文件路径
+                    if (!Directory.Exists(path) && (Path.GetFileName(path).Length >= 15))//如果是文件路径
                     {
 
                         getdir = Path.GetFileName(path);
@@ -406,6 +406,7 @@ namespace ShineNET
                 path.AddLines(p);
                 path.AddLine(p[gCount - 1], new Point(p[gCount - 1].X, h - 4));
                 g.FillPath(Brushes.SteelBlue, path);
+                path.Dispose();
 
                 g.DrawLines(pen1, p);
 
@@ -455,6 +456,7 @@ namespace ShineNET
             }
 
             pen1.Dispose();
+            font.Dispose();
             g.Dispose();
 
             return true;
