@@ -1353,7 +1353,7 @@ namespace ShineNET
                     bRSTxBuff[5] = 11;
                     for (CI = 0; CI < 10; CI++)
                     {
-                        bRSTxBuff[6 + CI] = bRSRxBuff[6 + CI];
+                        bRSTxBuff[6 + CI] = (Byte)charInvSerNO[CI];
                     }
                     bRSTxBuff[16] = (Byte)(INVNumAll + 1);
                     break;
@@ -1879,7 +1879,7 @@ namespace ShineNET
                 {
                     CONectStep = 0;
                     {
-                        InverterTree.Nodes[0].Nodes.Add(INVSerNO[INVNumAll - 1]);
+                        InverterTree.Nodes[0].Nodes.Insert(INVNumAll - 1, INVSerNO[INVNumAll - 1]);
                         // The node icon index is the device type, which follows the image list
                         // order: 1 rs232, 2 bt, 3 internet.
                         InverterTree.Nodes[0].Nodes[INVNumAll - 1].ImageIndex = COMDeviceType;
@@ -2153,10 +2153,10 @@ namespace ShineNET
             eachLabel[12].Text = SameLength(((Single)TotleInfo[3] / 100).ToString(), "KW");
             eachLabel[14].Text = SameLength(((Single)TotleInfo[4] / 10).ToString(), "KWh");
             eachLabel[16].Text = SameLength(((Single)TotleInfo[5] / 10).ToString(), "KWh");
-            // Both figures are derived from TotleInfo[5], the lifetime total in tenths of kWh,
-            // with the fixed factors 0.99 and 5.02.
-            eachLabel[18].Text = SameLength((TotleInfo[5] * 0.99).ToString(), "Kg");
-            eachLabel[20].Text = SameLength((TotleInfo[5] * 5.02).ToString(), "Km");
+            // Both figures are derived from TotleInfo[5], the lifetime total in tenths of kWh, as
+            // kWh with the fixed factors 0.99 and 5.02.
+            eachLabel[18].Text = SameLength((TotleInfo[5] / 10.0 * 0.99).ToString(), "Kg");
+            eachLabel[20].Text = SameLength((TotleInfo[5] / 10.0 * 5.02).ToString(), "Km");
         }
 
         String SameLength(String s1,String s2)
@@ -2275,7 +2275,7 @@ namespace ShineNET
                     this.Controls.Remove(InvBox[i]);
                 }
 
-                for (Byte i = 0; i < bInvBoxNow; i++)
+                for (Byte i = 0; (i < bInvBoxNow) && (i < cInvBoxViewMax); i++)
                 {
                     if (InvIndexOfBox[i] < cControlInvN)
                     {
@@ -2515,6 +2515,8 @@ namespace ShineNET
             COMActive_NET = false;
             COMDeviceAdd = 0;
             btCOMDevice = 0;
+            // Each connect looks for its Bluetooth radio again.
+            btRadio = null;
         }
 
         public static Byte GetInvBoxViewMax()

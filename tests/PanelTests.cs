@@ -23,6 +23,16 @@ namespace ShineNET.Tests
                 Assert.Equal(next, ShineNetform.PanelModel);
                 Assert.Equal((next == 1) || (next == 2), graph.Visible);
                 Assert.Equal(next == 3, plantName.Visible);
+                if (next == 3)
+                {
+                    // A lifetime energy of 100 kWh.
+                    ShineNetform.INVNumAll = 1;
+                    ShineNetform.INVVAWattP[0, 13] = 100;
+                    App.Call(form, "PainEachPower");
+                    Assert.Equal("99 Kg", ((Label[])App.Field(form, "eachLabel"))[18].Text);
+                    Assert.Equal("502 Km", ((Label[])App.Field(form, "eachLabel"))[20].Text);
+                    ShineNetform.INVNumAll = 0;
+                }
             }
             form.Close();
         }

@@ -33,8 +33,6 @@ namespace ShineNET.Tests
 
         public static ShineNetform Start()
         {
-            // A new process has found no Bluetooth radio yet; an earlier test's stays in the static.
-            ShineNetform.btRadio = null;
             ShineNetform form = new ShineNetform();
             form.Show();
             Application.DoEvents();

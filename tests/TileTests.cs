@@ -49,6 +49,25 @@ namespace ShineNET.Tests
         }
 
         [Fact]
+        public void TilesRebuildWithMoreThanNineInverters()
+        {
+            ShineNetform form = StartWithInverter();
+            for (byte n = 2; n <= 10; n++)
+            {
+                ShineNetform.INVNumAll = n;
+                ShineNetform.INVSerNO[n - 1] = "AB1234567" + (n - 1);
+                ShineNetform.CONectStep = (byte)(0x80 + n);
+                App.Call(form, "RefreshInterFace");
+            }
+            // A language change asks for the tiles to be rebuilt.
+            ((ToolStripMenuItem)App.Field(form, "Menu010")).PerformClick();
+            App.Call(form, "RefreshInterFace");
+            Assert.Equal(0, ShineNetform.NeedUpInvBoxVie);
+            Assert.Equal(9, form.Controls.OfType<InverterCtr>().Count());
+            form.Close();
+        }
+
+        [Fact]
         public void DoubleClickedTileTakesReadingsChosenInInverterAll()
         {
             ShineNetform form = StartWithInverter();
