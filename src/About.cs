@@ -13,7 +13,7 @@ namespace ShineNET
         public About()
         {
             InitializeComponent();
-            ShineNetform.LoadFormTitle("About", 3, ref FormTitle);
+            ShineNetform.LoadFormTitle("About", FormTitle.Length, ref FormTitle);
             this.Text = FormTitle[0];
             NameLabel.Text = Application.ProductName;
             VersionLabel.Text = FormTitle[1] + " " + Application.ProductVersion;

@@ -18,7 +18,7 @@ namespace ShineNET
             InitializeComponent();
             this.Owner = mainform;
 
-            ShineNetform.LoadFormTitle("RigistForm", 5, ref FormTitle);
+            ShineNetform.LoadFormTitle("RigistForm", FormTitle.Length, ref FormTitle);
             this.Text = FormTitle[0];
             NameLabel.Text = FormTitle[1];
             CodeLabel.Text = FormTitle[2];

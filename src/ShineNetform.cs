@@ -21,7 +21,7 @@ namespace ShineNET
         private const Int32 cbtSPNum = 7;
 
         private RS232Thread COMThredObj;
-        private InverterCtr[] InvBox = new InverterCtr[9];
+        private InverterCtr[] InvBox = new InverterCtr[cInvBoxViewMax];
 
         private Boolean FormLoaded;
 
@@ -401,7 +401,7 @@ namespace ShineNET
             dataGridView1.Visible = false;
 
             ResetToolPosition();
-            for (Byte i = 0; i < 9; i++)
+            for (Byte i = 0; i < cInvBoxViewMax; i++)
             {
                 InvBox[i] = new InverterView.InverterCtr();
                 InvBox[i].Bindex = i;
@@ -529,7 +529,7 @@ namespace ShineNET
             Menu31.Text = MainMenuTitle[14];
             InverterTree.Nodes[0].Text = MainMenuTitle[8];
 
-            for (Int32 i = 0; i < 8; i++)
+            for (Int32 i = 0; i < cPLableNum; i++)
             {
                 PLabel[i, 0].Text = Panel2Tile[11+i];
             }
@@ -766,7 +766,7 @@ namespace ShineNET
             // COMDeviceType 0 means idle, so this click connects. Otherwise it disconnects.
             if (COMDeviceType == 0)
             {
-                for (Int32 i = 0; i < 9; i++)
+                for (Int32 i = 0; i < cInvBoxViewMax; i++)
                 {
                     this.Controls.Remove(InvBox[i]);
                 }
@@ -2270,7 +2270,7 @@ namespace ShineNET
         {
             if (NeedUpInvBoxVie > 0)
             {
-                for (Byte i = 0; i < 9; i++)
+                for (Byte i = 0; i < cInvBoxViewMax; i++)
                 {
                     this.Controls.Remove(InvBox[i]);
                 }
@@ -2298,7 +2298,7 @@ namespace ShineNET
             // The reverse mapping is recorded for every inverter, but only boxes 0-8 get a tile. A
             // value of 9 or more is treated as "no tile" by the checks against cInvBoxViewMax.
             BoxIndexOfInv[bIndex] = boxI;
-            if (boxI < 9)
+            if (boxI < cInvBoxViewMax)
             {
                 InvIndexOfBox[boxI] = bIndex;
                 InvBox[boxI].Bindex = bIndex;
@@ -2477,7 +2477,7 @@ namespace ShineNET
                 }
             }
 
-            for (Int32 i = 0; i < 8; i++)
+            for (Int32 i = 0; i < cPLableNum; i++)
             {
                 PLabel[i, 1].Text = "";
             }
@@ -2611,7 +2611,7 @@ namespace ShineNET
             else if (PanelModel == 0)
             {
                 PanelModel = 1;
-                for (Int32 i = 0; i < 9; i++)
+                for (Int32 i = 0; i < cInvBoxViewMax; i++)
                 {
                     this.Controls.Remove(InvBox[i]);
                 }
@@ -2781,7 +2781,7 @@ namespace ShineNET
                 }
                 else 
                 {
-                    for (Int32 i = 0; i < 8; i++)
+                    for (Int32 i = 0; i < cPLableNum; i++)
                     {
                         PLabel[i, 1].Text = "";
                     }
@@ -2790,7 +2790,7 @@ namespace ShineNET
             else
             {
                 bWaveInverter = 0;
-                for (Int32 i = 0; i < 8; i++)
+                for (Int32 i = 0; i < cPLableNum; i++)
                 {
                     PLabel[i, 1].Text = "";
                 }

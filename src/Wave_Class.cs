@@ -16,9 +16,9 @@ namespace ShineNET
     class Wave_Class
     {
         /// <summary>
-        /// Slots of 8 minutes each. Example: 24 * 60 / 8 = 180.
+        /// Slots of 8 minutes each.
         /// </summary>
-        const int gPointNum = 30 * 6;//一天180个点，每八分钟一个点
+        const int gPointNum = 24 * 60 / 8;//一天180个点，每八分钟一个点
         /// <summary>
         /// 读取实时数据
         /// </summary>
