@@ -46,14 +46,9 @@ namespace ShineNET
         // 建立連接
         public static OleDbConnection MDB_CreatConnection(string mdbPath)
         {
-           string connStr;
            // The connection comes back unopened; each caller opens it and closes it in its own
            // finally block.
-           connStr = "Provider=Microsoft.Jet.OLEDB.4.0;" + @"Data Source=" + mdbPath;
-
-           OleDbConnection conn = new OleDbConnection(connStr);
-
-           return conn;
+           return new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;" + @"Data Source=" + mdbPath);
 
         }
 

@@ -13,9 +13,7 @@ namespace ShineNET
        //枚举可用蓝牙模块
         public static BFBluetoothRadiosX sBTenumRadios(AxBFBluetoothDiscoveryX btdiscoverX)
         {
-            BFBluetoothRadiosX btradios = null;
-            btradios = btdiscoverX.EnumRadios();
-            return btradios;
+            return btdiscoverX.EnumRadios();
         }
 
         //获得找到的可用蓝牙设备列表
@@ -25,8 +23,7 @@ namespace ShineNET
 
             try
             {
-                BFBluetoothDevicesX btdevices = null;
-                btdevices = btdiscoverX.Discovery(btradio, serchf, true, true);
+                BFBluetoothDevicesX btdevices = btdiscoverX.Discovery(btradio, serchf, true, true);
                 if (btdevices != null)
                 {
                     BFBluetoothDeviceX btdevice;

@@ -45,13 +45,9 @@ namespace ShineNET
         /// </summary>
         public static string DirectoryToPath(string dataDirectory, string SeriaNo)
         {
-            string newFile;
-            string smonth;
             // Always uses today's date. The month is not zero-padded: March 2024 gives
             // "<serial>_20243.MDB".
-            smonth = DateTime.Now.Month.ToString();
-            newFile = dataDirectory + "\\InverterData\\" + SeriaNo + "\\" + SeriaNo + "_" + DateTime.Now.Year.ToString() + smonth + ".MDB";
-            return newFile;
+            return dataDirectory + "\\InverterData\\" + SeriaNo + "\\" + SeriaNo + "_" + DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + ".MDB";
         }
         /// <summary>
         /// 数据库检查，不存在则建立

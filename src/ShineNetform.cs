@@ -449,8 +449,7 @@ namespace ShineNET
             WaveButton.Location = new Point((Mainbt1.Width + 1) * 4 + 10, Mainmenu.Height + 1);
             mainButtons1.Height = Mainbt1.Height;
 
-            Int32 AllHight = 10;
-            AllHight = Mainmenu.Height + mainButtons1.Height + 5;
+            Int32 AllHight = Mainmenu.Height + mainButtons1.Height + 5;
 
             InverterTree.Location = new Point(10, AllHight+10);
             InverterTree.Width = (Mainbt1.Width + 1) * 5 ;
@@ -458,8 +457,7 @@ namespace ShineNET
 
             ViewAear.Y =  AllHight + 10;
 
-            Point wview = InverterTree.Location;
-            AllHight = wview.X + InverterTree.Width + 10;
+            AllHight = InverterTree.Location.X + InverterTree.Width + 10;
             
             pictureBox1.Location = new Point(AllHight, ViewAear.Y);
             pictureBox1.Width = this.Width - pictureBox1.Location.X - 20;
@@ -736,7 +734,6 @@ namespace ShineNET
 
         private void ShineNetform_FormClosing(object sender, FormClosingEventArgs e)
         {
-            CloseReason ReasonValue = e.CloseReason;
             // When the owner closes this form, the connections are not shut down here.
             if (e.CloseReason == CloseReason.FormOwnerClosing)
             {
@@ -1208,7 +1205,7 @@ namespace ShineNET
                     CMDStep = SetType;
 
                     // INVNumSel is 0-based, so the wire address is one higher.
-                    INVNumNow = (Byte)(INVNumSel + 1);
+                    INVNumNow = INVNumSel + 1;
                     if (COMParment[INVNumSel, 0] == 2)
                     {
                         COMDeviceType = 2;
@@ -1507,13 +1504,13 @@ namespace ShineNET
                     INVVAWattP[INVNumLast, 0] = bRSRxBuff[6];//state
                     for (Byte cI = 1; cI < 8; cI++)
                     {
-                        INVVAWattP[INVNumLast, cI] = (Double)(bRSRxBuff[cI * 2 + 5] * 256 + bRSRxBuff[cI * 2 + 6]) / 10.0;
+                        INVVAWattP[INVNumLast, cI] = (bRSRxBuff[cI * 2 + 5] * 256 + bRSRxBuff[cI * 2 + 6]) / 10.0;
                     }
                     // Slot 6 ends up scaled by 0.01 in total.
                     INVVAWattP[INVNumLast, 6] = INVVAWattP[INVNumLast, 6] / 10.0;
                     // The fault code is stored raw from bytes 35-36, and slot 9 comes from bytes
                     // 37-38 in tenths.
-                    INVVAWattP[INVNumLast, 8] = (Double)(bRSRxBuff[35] * 256 + bRSRxBuff[36]);//err value
+                    INVVAWattP[INVNumLast, 8] = bRSRxBuff[35] * 256 + bRSRxBuff[36];//err value
                     INVVAWattP[INVNumLast, 9] = (Double)(bRSRxBuff[37] * 256 + bRSRxBuff[38]) / 10; //fac  
                     // For fault codes 0x1A to 0x20, an extra fault value is read from bytes
                     // 2*code-31 and 2*code-30. Code 26 uses bytes 21-22 and code 32 uses bytes
@@ -1536,15 +1533,15 @@ namespace ShineNET
                     // tenths. The 256.0 turns the high-word product into a double, so a high word
                     // of 0x8000 or more cannot overflow Int32. For example, 00 01 00 0A gives
                     // 65546, stored as 6554.6.
-                    INVVAWattP[INVNumLast, 11] = ((Double)((bRSRxBuff[9] * 256.0 + bRSRxBuff[10]) * 65536)
+                    INVVAWattP[INVNumLast, 11] = ((bRSRxBuff[9] * 256.0 + bRSRxBuff[10]) * 65536
                         + (bRSRxBuff[11] * 256 + bRSRxBuff[12])) / 10;
 
 
                     INVVAWattP[INVNumLast, 12] = (Double)(bRSRxBuff[13] * 256 + bRSRxBuff[14]) / 10;
-                    INVVAWattP[INVNumLast, 13] = ((Double)((bRSRxBuff[15] *256.0+ bRSRxBuff[16]) * 65536)
+                    INVVAWattP[INVNumLast, 13] = ((bRSRxBuff[15] *256.0+ bRSRxBuff[16]) * 65536
                         + bRSRxBuff[17] *256 + bRSRxBuff[18]) / 10;
 
-                    INVVAWattP[INVNumLast, 14] = ((Double)((bRSRxBuff[19] * 256.0 + bRSRxBuff[20]) * 65536)
+                    INVVAWattP[INVNumLast, 14] = ((bRSRxBuff[19] * 256.0 + bRSRxBuff[20]) * 65536
                         + bRSRxBuff[21] * 256 + bRSRxBuff[22]) / 10;
 
                     INVVAWattP[INVNumLast, 15] = (Double)(bRSRxBuff[23] * 256 + bRSRxBuff[24]) / 10;
@@ -1554,8 +1551,8 @@ namespace ShineNET
                     // word that GetModel decodes. Firmware is 5 characters from bytes 15-19, and
                     // the next string is 16 characters from bytes 20-35.
                     INVVaNvKm[INVNumLast, 0] = (UInt32)((bRSRxBuff[7] * 256 + bRSRxBuff[8]) * 65536 + (bRSRxBuff[9] * 256 + bRSRxBuff[10])) / 10;//PUMS
-                    INVVaNvKm[INVNumLast, 1] = (UInt32)(bRSRxBuff[7 + 4] * 256 + bRSRxBuff[8 + 4]);//win
-                    INVVaNvKm[INVNumLast, 2] = (UInt32)(bRSRxBuff[7 + 6] * 256 + bRSRxBuff[8 + 6]);//km
+                    INVVaNvKm[INVNumLast, 1] = (UInt32)(bRSRxBuff[11] * 256 + bRSRxBuff[12]);//win
+                    INVVaNvKm[INVNumLast, 2] = (UInt32)(bRSRxBuff[13] * 256 + bRSRxBuff[14]);//km
                     for (Byte Ci = 0; Ci < 5; Ci++)
                     {
                         INVFware[Ci] = (Char)bRSRxBuff[15+Ci];
@@ -1571,8 +1568,8 @@ namespace ShineNET
                     // Settings reply: bytes 7 and 8 are stored raw, then eight words from bytes
                     // 9-24 in tenths. Slots 3 and 8 are scaled back to raw values, and slots 6 and
                     // 7 are scaled to hundredths.
-                    INVSettP[INVNumLast, 0] = (Double)bRSRxBuff[7];
-                    INVSettP[INVNumLast, 1] = (Double)bRSRxBuff[8];
+                    INVSettP[INVNumLast, 0] = bRSRxBuff[7];
+                    INVSettP[INVNumLast, 1] = bRSRxBuff[8];
                     for (Byte Ci = 0; Ci < 8; Ci++)
                     {
                         INVSettP[INVNumLast, Ci + 2] = (Double)(bRSRxBuff[Ci * 2 + 9] * 256 + bRSRxBuff[Ci * 2 + 10]) / 10;

@@ -279,8 +279,7 @@ namespace ShineNET
         /// </summary>
         private static string GetInvPath(string dataDirectory, string SrialNo)
         {
-            string path = dataDirectory + "\\InverterData\\" + SrialNo;
-            return path;
+            return dataDirectory + "\\InverterData\\" + SrialNo;
         }
         /// <summary>
         /// 根据最给定的搜索条件，查找出符合条件的文件
@@ -297,8 +296,7 @@ namespace ShineNET
             //定义数组来存放所有的文件路径
             alldir = Directory.GetFileSystemEntries(InvPath);
 
-            // 使用FileSystemEntries.Length属性获取数组长度即可
-            int p = alldir.Length;
+            int p = 0;
 
             if (YorM) yearmonth = GraphDate.Year.ToString();
             else yearmonth = GraphDate.Year.ToString() + GraphDate.Month.ToString();
@@ -308,7 +306,6 @@ namespace ShineNET
             try
             {
                 //循环输出
-                p = 0;
                 foreach (string path in alldir)
                 {
                     if (!Directory.Exists(path) && (Path.GetFileName(path).Length >= 15))//如果是文件路径
